@@ -15,8 +15,8 @@ namespace Mvc_Examples.Controllers
         // GET: /Shopping/
         public ActionResult Index(int? startFrom, bool? json)
         {
-            ToBuyViewModel x = new ToBuyViewModel();
-            x.Products = new System.Collections.Generic.List<ProductView>();
+            ToBuyViewModel model = new ToBuyViewModel();
+            model.Products = new System.Collections.Generic.List<ProductView>();
             // A missing startFrom starts from code 1; a missing json flag renders the HTML view.
             if (!startFrom.HasValue) startFrom = 1;
             if (!json.HasValue) json = false;
@@ -27,13 +27,13 @@ namespace Mvc_Examples.Controllers
             {
                 // DateTime.Now keeps the time of day, so the default date is five days ahead at
                 // the current hour, inside the two-day to two-month range.
-                x.Products.Add(new ProductView() { Code = key, Description = "Product" + key.ToString(), DeliveryDate = System.DateTime.Now.AddDays(5) });
+                model.Products.Add(new ProductView() { Code = key, Description = "Product" + key.ToString(), DeliveryDate = System.DateTime.Now.AddDays(5) });
                 key = key + 1;
             }
-            x.LastKey = key;
+            model.LastKey = key;
             // AllowGet is required, otherwise MVC refuses JSON on a GET request.
-            if (json.Value) return Json(x, JsonRequestBehavior.AllowGet);
-            return View(x);
+            if (json.Value) return Json(model, JsonRequestBehavior.AllowGet);
+            return View(model);
         }
 
         // POST: /Shopping/Confirm
