@@ -40,7 +40,7 @@ namespace Mvc_Examples.Controllers
 
         [HttpPost]
         [OutputCache(NoStore = true, Duration = 0, VaryByParam = "*")]
-        public ActionResult Confirm(Mvc_Examples.Models.PurchaseConfirmationView purchase)
+        public ActionResult Confirm(PurchaseConfirmationView purchase)
         {
             
             // Flags are acted on only for valid input; invalid input returns to the confirmation
